@@ -23,7 +23,7 @@ namespace TestFormatApp
         /// </summary>
         CRtEmployeeDetails objReport = new CRtEmployeeDetails();
 
-        string strConeection = @"Data Source=DBSERVER\MAINSEVER;Initial Catalog=dbTestFormatApp;Integrated Security=True;Pooling=False";
+        string strConeection = System.Configuration.ConfigurationManager.ConnectionStrings["dbTestFormatApp"].ConnectionString;
 
         protected void Page_Load(object sender, EventArgs e)
         {
