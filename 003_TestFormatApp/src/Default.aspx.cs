@@ -41,6 +41,15 @@ namespace TestFormatApp
 
         }
 
+        /// <summary>
+        /// Mono writes a multi-line text box's text after the writer's indent tabs, and a browser
+        /// posts them back as text; a writer without tabs keeps the description as typed.
+        /// </summary>
+        protected override HtmlTextWriter CreateHtmlTextWriter(System.IO.TextWriter tw)
+        {
+            return new HtmlTextWriter(tw, string.Empty);
+        }
+
         protected void btnAdd_Click(object sender, EventArgs e)
         {
             SqlConnection conn = new SqlConnection(strConeection);
