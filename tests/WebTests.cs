@@ -30,7 +30,10 @@ public class Host : IDisposable {
 			try {
 				new WebClient().DownloadString(Url);
 				return;
-			} catch (WebException) when (DateTime.Now < until) {
+			} catch (WebException) when (DateTime.Now > until) {
+				Dispose();
+				throw;
+			} catch (WebException) {
 			}
 		}
 	}
