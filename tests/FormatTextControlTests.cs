@@ -1,6 +1,4 @@
-using System.IO;
 using System.Web;
-using System.Web.UI;
 using System.Web.UI.WebControls;
 using FormatBox;
 using Xunit;
@@ -18,21 +16,15 @@ public class FormatTextControlTests {
 		return control;
 	}
 
-	static string Render(Control control) {
-		var text = new StringWriter();
-		control.RenderControl(new HtmlTextWriter(text));
-		return text.ToString();
-	}
-
 	[Fact]
 	public void ShowsListsUnderlineAndATextBoxSizedFromTheControl() {
-		var html = Render(Create(700, 120));
+		var html = FormatTextTests.Render(Create(700, 120));
 		foreach (var part in new[] {
 			"Size :", "<option value=\"72\">72</option>", "Alignment :", "<option value=\"4\">Justified</option>",
 			"Style :", "<option value=\"3\">BoldItalic</option>", "Color :", "<option value=\"crAqua\">Aqua</option>",
 			"Underline :", "type=\"checkbox\"", "height:100px;width:695px;" })
 			Assert.Contains(part, html);
-		Assert.Contains("height:80px;width:560px;", Render(Create(500, 70)));
+		Assert.Contains("height:80px;width:560px;", FormatTextTests.Render(Create(500, 70)));
 	}
 
 	[Fact]
@@ -44,7 +36,7 @@ public class FormatTextControlTests {
 		var second = Create();
 		second.Text = first.Text;
 		Assert.Equal(("24", "3", "2", "crNavy", true), (second.Font_Size, second.Text_Alignment, second.Font_Style, second.Font_Color, second.Underline));
-		Assert.Contains("Dear reader</textarea>", Render(second));
+		Assert.Contains("Dear reader</textarea>", FormatTextTests.Render(second));
 	}
 
 	[Fact]

@@ -4,7 +4,7 @@ using FormatTextBox;
 using Xunit;
 
 public class FormatTextTests {
-	static string Render(Control control) {
+	internal static string Render(Control control) {
 		var text = new StringWriter();
 		control.RenderControl(new HtmlTextWriter(text));
 		return text.ToString();
