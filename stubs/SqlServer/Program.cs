@@ -122,7 +122,7 @@ namespace SqlServer {
 		static void Login(BinaryWriter w, byte[] login) {
 			string database = Encoding.Unicode.GetString(login, BitConverter.ToUInt16(login, 68), BitConverter.ToUInt16(login, 70) * 2);
 			Token(w, 0xE3, 1, BVarChar(database), BVarChar("master"));
-			Token(w, 0xE3, 7, new byte[] { 5 }, collation, new byte[] { 0 });
+			Token(w, 0xE3, 7, 5, collation, 0);
 			Token(w, 0xAD, 1, new byte[] { 0x74, 0x00, 0x00, 0x04 }, BVarChar("SqlServer stand-in"), new byte[] { 15, 0, 0, 0 });
 			Done(w, 0xFD, 0, 0);
 		}
@@ -217,7 +217,7 @@ namespace SqlServer {
 		static void Error(BinaryWriter w, string text) {
 			var message = Encoding.Unicode.GetBytes(text);
 			var number = BitConverter.GetBytes(50000);
-			Token(w, 0xAA, number, new byte[] { 1, 16 }, BitConverter.GetBytes((ushort)text.Length), message,
+			Token(w, 0xAA, number, 1, 16, BitConverter.GetBytes((ushort)text.Length), message,
 				BVarChar("SqlServer stand-in"), BVarChar(""), BitConverter.GetBytes(1));
 			Done(w, 0xFD, 0x02, 0);
 		}
