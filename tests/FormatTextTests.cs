@@ -13,7 +13,7 @@ public class FormatTextTests {
 	[Fact]
 	public void ShowsTheLabelledListsAndTheTextBoxInsideItsTag() {
 		var html = Render(new FormatText { ID = "ft" });
-		Assert.StartsWith("<table id=\"ft\">", html);
+		Assert.StartsWith("<div id=\"ft\">", html);
 		foreach (var part in new[] {
 			"Font Size:<select name=\"ft$ddlFontSize\"", "<option value=\"72\">72</option>",
 			"Font Style:<select", "<option value=\"3\">BoldItalic</option>",
@@ -56,5 +56,9 @@ public class FormatTextTests {
 		Assert.Equal("left#1,right#3", control.AllowedTextAlignment);
 		Assert.Equal("red#aa", control.AllowedTextColor);
 		Assert.Equal("bold#2", control.AllowedFontStyle);
+		var html = Render(control);
+		Assert.Matches("<select[^>]*>\\s*<option value=\"10\">10</option>\\s*<option value=\"12\">12</option>\\s*</select>", html);
+		Assert.Matches("<select[^>]*>\\s*<option value=\"aa\">red</option>\\s*</select>", html);
+		Assert.DoesNotContain("Justified", html);
 	}
 }

@@ -132,8 +132,8 @@ namespace FormatTextBox {
 			ddlFontSize.Width = 40;
 			ddlFontSize.Height = 18;
 			ddlFontSize.ID = "ddlFontSize";
-			// The lists are filled from the default constants, not from the Allowed* properties,
-			// so values set through those properties never reach the drop-downs.
+			// The lists are filled from the Allowed* properties, which give the default constants
+			// while unset.
 			fillddl("1", ddlFontSize);
 			Controls.Add(ddlFontSize);
 
@@ -213,9 +213,8 @@ namespace FormatTextBox {
 		/// </summary>
 		/// <value>One of the <see cref="T:System.Web.UI.HtmlTextWriterTag" /> enumeration values.</value>
 		protected override HtmlTextWriterTag TagKey {
-			// The outer element is a table even though the contents are divs and labels, not table
-			// rows.
-			get { return HtmlTextWriterTag.Table; }
+			// The outer element is a div, as the contents are divs and labels, not table rows.
+			get { return HtmlTextWriterTag.Div; }
 		}
 
 		/// <summary>
@@ -236,19 +235,19 @@ namespace FormatTextBox {
 
 			switch (flag) {
 				case "1":
-					sTemp = defaultFontSize;
+					sTemp = AllowedFontSize;
 					break;
 
 				case "2":
-					sTemp = defaultFontStyle;
+					sTemp = AllowedFontStyle;
 					break;
 
 				case "3":
-					sTemp = defaultTextAlignment;
+					sTemp = AllowedTextAlignment;
 					break;
 
 				case "4":
-					sTemp = defaultTextColor;
+					sTemp = AllowedTextColor;
 					break;
 
 				default:
