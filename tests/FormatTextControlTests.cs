@@ -37,10 +37,16 @@ public class FormatTextControlTests {
 		second.Text = first.Text;
 		Assert.Equal(("24", "3", "2", "crNavy", true), (second.Font_Size, second.Text_Alignment, second.Font_Style, second.Font_Color, second.Underline));
 		Assert.Contains("Dear reader</textarea>", FormatTextTests.Render(second));
+
+		Assert.Equal(Packed, new FormatTextControl { Text = Packed }.Text);
+		var tagged = Packed.Replace("Dear reader", "Reads #data# as text");
+		second.Text = tagged;
+		Assert.Equal(tagged, second.Text);
 	}
 
 	[Fact]
 	public void EmptyBoxReadsEmptyAndEmptyOrUnknownValuesChangeNothing() {
+		Assert.Equal("", new FormatTextControl().Text);
 		var control = Create();
 		control.Font_Color = "crRed";
 		Assert.Equal("", control.Text);
@@ -51,6 +57,9 @@ public class FormatTextControlTests {
 
 		control.Text = Packed.Replace("#24#", "#25#").Replace("crNavy", "Navy");
 		Assert.Equal(("24", "crNavy"), (control.Font_Size, control.Font_Color));
+
+		control.Text = "Plain words";
+		Assert.Equal(Packed.Replace("Dear reader", "Plain words"), control.Text);
 	}
 
 	[Fact]

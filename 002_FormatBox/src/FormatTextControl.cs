@@ -110,6 +110,7 @@ namespace FormatBox
         private  string Getdata()
         {
             String getStr;
+            EnsureChildControls();
             // An empty text box gives an empty string with no formatting tags, so formatting
             // chosen without any text is never packed.
             if (txtData.Text != "")
@@ -123,8 +124,8 @@ namespace FormatBox
                 getStr += "#FontStyle#" + this.Font_Style + "#FontStyle#";
                 getStr += "#FontColor#" + this.Font_Color + "#FontColor#";
                 getStr += "#Underline#" + this.Underline.ToString() + "#Underline#";
-                // The text goes last and is written as it stands, so any tag names it contains are
-                // matched by SetData before the real tags that follow it.
+                // The text goes last and is written as it stands; SetData reads it up to the last
+                // "#data#", so tag names it contains do not cut it short.
                 getStr += "#data#" + this.txtData.Text + "#data#";
 
             }
@@ -137,6 +138,7 @@ namespace FormatBox
         }
         private void SetData(string getString)
         {
+            EnsureChildControls();
 
             if (!string.IsNullOrEmpty(getString))
             {
@@ -144,13 +146,17 @@ namespace FormatBox
                 this.Text_Alignment = GetStringInBetween("#TextAlignment#", "#TextAlignment#", getString, false, false)[0];
                 this.Font_Style = GetStringInBetween("#FontStyle#", "#FontStyle#", getString, false, false)[0];
                 this.Font_Color = GetStringInBetween("#FontColor#", "#FontColor#", getString, false, false)[0];
-                // An Underline tag that is missing yields an empty string, and Convert.ToBoolean
-                // throws a FormatException on it; the other tags just come back empty and leave
-                // the current selection unchanged.
-                this.Underline = Convert.ToBoolean(GetStringInBetween("#Underline#", "#Underline#", getString, false, false)[0]);
-                // Text is read between the first two "#data#" markers, so text that itself
-                // contains "#data#" comes back cut short at that point.
-                this.txtData.Text = GetStringInBetween("#data#", "#data#", getString, false, false)[0];
+                // A missing tag comes back empty and leaves the current selection or underline
+                // unchanged.
+                string underline = GetStringInBetween("#Underline#", "#Underline#", getString, false, false)[0];
+                if (underline != "")
+                    this.Underline = Convert.ToBoolean(underline);
+                // Text runs from the first "#data#" marker to the last one, which Getdata writes at
+                // the very end, so text that itself contains "#data#" comes back whole; a string
+                // with no "#data#" marker at all is plain text.
+                int iDataBegin = getString.IndexOf("#data#") + "#data#".Length;
+                int iDataEnd = getString.LastIndexOf("#data#");
+                this.txtData.Text = iDataEnd == -1 ? getString : iDataEnd >= iDataBegin ? getString.Substring(iDataBegin, iDataEnd - iDataBegin) : "";
 
             }
         }
@@ -202,8 +208,8 @@ namespace FormatBox
             tblContainer.BorderWidth = 1;
 
             // CreateChildControls gives Font_Size, Text_Alignment, Font_Style, Font_Color and
-            // Underline their lists, so those properties, Text included, can only be read or set
-            // after this method has run.
+            // Underline their lists, so those properties can only be read or set after this method
+            // has run; Text runs it first itself.
             lblFontSize = new Label();
             lblFontSize.Text = "Size :";
 
@@ -316,9 +322,9 @@ namespace FormatBox
             ddlFontColor.Items.Add(new ListItem("Blue", "crBlue"));
             ddlFontColor.Items.Add(new ListItem("Fuchsia", "crFuchsia"));
             ddlFontColor.Items.Add(new ListItem("Aqua", "crAqua"));
-            if (Font_Style != null)
+            if (Font_Color != null)
             {
-                ddlFontColor.SelectedValue = Font_Style;
+                ddlFontColor.SelectedValue = Font_Color;
             }
 
 
