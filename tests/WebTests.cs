@@ -45,6 +45,7 @@ public class Host : IDisposable {
 }
 
 public class WebTests : IClassFixture<Host> {
+	const string Database = "Data Source=127.0.0.1,1433;User ID=TestFormatApp;Password=TestFormatApp";
 	readonly string name = "N" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
 	/// <summary>
@@ -101,7 +102,7 @@ public class WebTests : IClassFixture<Host> {
 
 	[Fact]
 	public void OpeningThePageListsTheStoredEmployees() {
-		using (var connection = new SqlConnection("Data Source=127.0.0.1,1433;User ID=TestFormatApp;Password=TestFormatApp"))
+		using (var connection = new SqlConnection(Database))
 		using (var command = new SqlCommand("InsertEmployee", connection) { CommandType = CommandType.StoredProcedure }) {
 			foreach (var value in new[] { ("@Firstname", name), ("@Lastname", "Lovelace"), ("@post", "Tester"), ("@Description", "plain") })
 				command.Parameters.AddWithValue(value.Item1, value.Item2);
@@ -139,6 +140,27 @@ public class WebTests : IClassFixture<Host> {
 		page = Post(Host.Url, page, ("txtFirstname", renamed), ("ddlpost", "Developer"), (Field(page, null), "After"), ("btnUpdate", "Update"));
 		ShowsInGridAndReport(page, renamed, "Developer", "#data#After#data#");
 		Assert.DoesNotContain(">" + name + "<", page);
+
+		page = Post(Host.Url, Page(), ("btnUpdate", "Update"));
+		ShowsInGridAndReport(page, renamed, "Developer", "#data#After#data#");
+	}
+
+	[Fact]
+	public void ASaveTheDatabaseRefusesShowsAnError() {
+		// The SQL Server stand-in runs SQLite, whose triggers here refuse the first name "Refused"
+		using (var connection = new SqlConnection(Database)) {
+			connection.Open();
+			new SqlCommand("CREATE TRIGGER RefuseInsert BEFORE INSERT ON tblEmployeeDetails WHEN NEW.Firstname = 'Refused' BEGIN SELECT RAISE(ABORT, 'refused'); END;"
+				+ "CREATE TRIGGER RefuseUpdate BEFORE UPDATE ON tblEmployeeDetails WHEN NEW.Firstname = 'Refused' BEGIN SELECT RAISE(ABORT, 'refused'); END", connection).ExecuteNonQuery();
+		}
+		var error = Assert.Throws<WebException>(() => Post(Host.Url, Page(), ("txtFirstname", "Refused"), ("btnAdd", "Add")));
+		Assert.Equal(HttpStatusCode.InternalServerError, ((HttpWebResponse)error.Response).StatusCode);
+		var page = Pick(Add("Kept"));
+		error = Assert.Throws<WebException>(() => Post(Host.Url, page, ("txtFirstname", "Refused"), ("btnUpdate", "Update")));
+		Assert.Equal(HttpStatusCode.InternalServerError, ((HttpWebResponse)error.Response).StatusCode);
+		page = Page();
+		Assert.DoesNotContain(">Refused<", page);
+		ShowsInGridAndReport(page, name, "Manager", "Kept");
 	}
 
 	[Fact]

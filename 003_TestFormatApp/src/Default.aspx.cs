@@ -28,17 +28,27 @@ namespace TestFormatApp
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            // Grid and report are filled only on first load; after that, postbacks rely on view
-            // state, and each handler refills them itself after changing data.
+            // The grid is filled only on first load; after that, postbacks rely on its view
+            // state, and each handler refills grid and report itself after changing data. The
+            // viewer keeps no report between requests, so the report is filled on every load.
             if (!IsPostBack)
             {
                 fillEmployeeGrid();
-
-                fillReport();
             }
 
+            fillReport();
 
 
+
+        }
+
+        /// <summary>
+        /// The report is closed once the page is sent; the next request fills a new one.
+        /// </summary>
+        protected void Page_Unload(object sender, EventArgs e)
+        {
+            objReport.Close();
+            objReport.Dispose();
         }
 
         /// <summary>
@@ -67,12 +77,13 @@ namespace TestFormatApp
             try
             {
                 conn.Open();
-                // A SqlException is swallowed, so a failed insert still refreshes the grid and
-                // report with unchanged data.
+                // A SqlException reaches the page, so a failed insert shows an error instead of a
+                // refreshed grid and report.
                 int intResult = cmd.ExecuteNonQuery();
             }
             catch (SqlException)
             {
+                throw;
             }
             finally
             {
@@ -91,6 +102,9 @@ namespace TestFormatApp
 
         protected void btnUpdate_Click(object sender, EventArgs e)
         {
+            // Before a grid row is picked there is no ID, so nothing is updated.
+            if (lblID.Text == "")
+                return;
             SqlConnection conn = new SqlConnection(strConeection);
             SqlCommand cmd = new SqlCommand("UpdateEmployee", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -105,10 +119,12 @@ namespace TestFormatApp
             try
             {
                 conn.Open();
+                // As with an insert, a failed update shows an error.
                 int intResult = cmd.ExecuteNonQuery();
             }
             catch (SqlException)
             {
+                throw;
             }
             finally
             {
@@ -140,9 +156,9 @@ namespace TestFormatApp
 
             }
 
-            // When the table has no rows the grid is not rebound and keeps whatever view state it
-            // had.
-            if (ds.Tables[0].Rows.Count > 0)
+            // When the query fails or the table has no rows the grid is not rebound and keeps
+            // whatever view state it had.
+            if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
                 grvEmployeeDetails.DataSource = ds;
                 grvEmployeeDetails.DataBind();

@@ -21,6 +21,10 @@ namespace CrystalDecisions.CrystalReports.Engine {
 		public void SetDataSource(DataTable dataTable) {
 			DataSource = dataTable;
 		}
+
+		public void Close() {
+			DataSource = null;
+		}
 	}
 
 	public class ReportClass : ReportDocument {
