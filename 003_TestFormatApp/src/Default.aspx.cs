@@ -23,7 +23,7 @@ namespace TestFormatApp
         /// </summary>
         CRtEmployeeDetails objReport = new CRtEmployeeDetails();
 
-        string strConeection = System.Configuration.ConfigurationManager.ConnectionStrings["dbTestFormatApp"].ConnectionString;
+        string strConnection = System.Configuration.ConfigurationManager.ConnectionStrings["dbTestFormatApp"].ConnectionString;
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -62,7 +62,7 @@ namespace TestFormatApp
 
         protected void btnAdd_Click(object sender, EventArgs e)
         {
-            SqlConnection conn = new SqlConnection(strConeection);
+            SqlConnection conn = new SqlConnection(strConnection);
             SqlCommand cmd = new SqlCommand("InsertEmployee", conn);
             cmd.CommandType = CommandType.StoredProcedure;
 
@@ -105,7 +105,7 @@ namespace TestFormatApp
             // Before a grid row is picked there is no ID, so nothing is updated.
             if (lblID.Text == "")
                 return;
-            SqlConnection conn = new SqlConnection(strConeection);
+            SqlConnection conn = new SqlConnection(strConnection);
             SqlCommand cmd = new SqlCommand("UpdateEmployee", conn);
             cmd.CommandType = CommandType.StoredProcedure;
 
@@ -140,7 +140,7 @@ namespace TestFormatApp
 
         private void fillEmployeeGrid()
         {
-            SqlConnection conn = new SqlConnection(strConeection);
+            SqlConnection conn = new SqlConnection(strConnection);
             SqlCommand cmd = new SqlCommand("SELECT * FROM tblEmployeeDetails", conn);
             DataSet ds = new DataSet();
             SqlDataAdapter sda = new SqlDataAdapter(cmd);
@@ -194,7 +194,7 @@ namespace TestFormatApp
         /// </summary>
         private void fillReport()
         {
-            SqlConnection conn = new SqlConnection(strConeection);
+            SqlConnection conn = new SqlConnection(strConnection);
             SqlCommand objCommand = new SqlCommand("SELECT * FROM tblEmployeeDetails", conn);
             SqlDataAdapter adp = new SqlDataAdapter(objCommand);
             DataSet1 dsData = new DataSet1();
