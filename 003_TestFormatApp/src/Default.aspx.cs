@@ -70,7 +70,7 @@ namespace TestFormatApp
             cmd.Parameters.Add(new SqlParameter("@Lastname", SqlDbType.NVarChar, 50)).Value = txtlastname.Text;
             // The selected value of the post list is sent, so list item values must match what the
             // procedure stores.
-            cmd.Parameters.Add(new SqlParameter("@post", SqlDbType.NVarChar, 50)).Value = ddlpost.SelectedValue.ToString();
+            cmd.Parameters.Add(new SqlParameter("@post", SqlDbType.NVarChar, 50)).Value = ddlpost.SelectedValue;
             // Description is capped at 2000 characters to match the procedure parameter.
             cmd.Parameters.Add(new SqlParameter("@Description", SqlDbType.NVarChar, 2000)).Value = FormatTextControlDesc.Text;
 
@@ -79,7 +79,7 @@ namespace TestFormatApp
                 conn.Open();
                 // A SqlException reaches the page, so a failed insert shows an error instead of a
                 // refreshed grid and report.
-                int intResult = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
             }
             catch (SqlException)
             {
@@ -114,13 +114,13 @@ namespace TestFormatApp
             cmd.Parameters.Add(new SqlParameter("@ID", SqlDbType.Int)).Value = lblID.Text;
             cmd.Parameters.Add(new SqlParameter("@Firstname", SqlDbType.NVarChar, 50)).Value = txtFirstname.Text;
             cmd.Parameters.Add(new SqlParameter("@Lastname", SqlDbType.NVarChar, 50)).Value = txtlastname.Text;
-            cmd.Parameters.Add(new SqlParameter("@post", SqlDbType.NVarChar, 50)).Value = ddlpost.SelectedValue.ToString();
+            cmd.Parameters.Add(new SqlParameter("@post", SqlDbType.NVarChar, 50)).Value = ddlpost.SelectedValue;
             cmd.Parameters.Add(new SqlParameter("@Description", SqlDbType.NVarChar, 2000)).Value = FormatTextControlDesc.Text;
             try
             {
                 conn.Open();
                 // As with an insert, a failed update shows an error.
-                int intResult = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
             }
             catch (SqlException)
             {
