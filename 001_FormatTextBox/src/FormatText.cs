@@ -85,8 +85,7 @@ namespace FormatTextBox {
 			get {
 				// An unset Text falls back to the control ID in brackets, e.g. "[FormatText1]",
 				// which helps spot the control at design time.
-				var s = (string)ViewState["Text"];
-				return s ?? ("[" + ID + "]");
+				return (string)ViewState["Text"] ?? ("[" + ID + "]");
 			}
 
 			set { ViewState["Text"] = value; }
@@ -261,9 +260,7 @@ namespace FormatTextBox {
 				var items = sTemp.Split(',');
 
 				foreach (var item in items) {
-					var onlyFont = item;
-					var lstItem = new ListItem(onlyFont);
-					ddlfill.Items.Add(lstItem);
+					ddlfill.Items.Add(new ListItem(item));
 				}
 			} else {
 				// Each entry must be "Label#Value"; an entry without '#' has no second part and
@@ -271,10 +268,8 @@ namespace FormatTextBox {
 				var items = sTemp.Split(',');
 
 				foreach (var item in items) {
-					var valFont = item;
-					var strVal = valFont.Split('#');
-					var lstItem = new ListItem(strVal[0], strVal[1]);
-					ddlfill.Items.Add(lstItem);
+					var strVal = item.Split('#');
+					ddlfill.Items.Add(new ListItem(strVal[0], strVal[1]));
 				}
 			}
 		}
