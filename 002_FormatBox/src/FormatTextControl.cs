@@ -37,8 +37,7 @@ namespace FormatBox
         {
             get
             {
-                string getStr = Getdata();
-                return getStr;
+                return Getdata();
 
             }
 
