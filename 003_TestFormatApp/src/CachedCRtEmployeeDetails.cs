@@ -69,8 +69,7 @@ namespace TestFormatApp {
          virtual public string GetCustomizedCacheKey(RequestContext request)
         {
             // A null key means no request-specific cache key is added.
-            string key = null; 
-            return key; 
+            return null;
         }
 
     }
