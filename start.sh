@@ -3,12 +3,12 @@
 # SQL Server stand-in on 127.0.0.1:1433 (data in $DB). Build first; Ctrl-C stops all three.
 set -eu
 here=$(cd "$(dirname "$0")" && pwd)
-app=$here/003_TestFormatApp/src
+app=$here/TestFormatApp/src
 run=$(mktemp -d)
 trap 'kill $(jobs -p) 2>/dev/null; rm -rf "$run"' EXIT
 trap 'exit 0' INT TERM
 dotnet "$here/stubs/SqlServer/bin/Debug/SqlServer.dll" "$app/App_Data/dbTestFormatApp.sql" "${DB:-$app/App_Data/dbTestFormatApp.db}" &
-fastcgi-mono-server4 /applications=/:"$app",/example:"$here/001_FormatTextBox/example" /socket=tcp:127.0.0.1:9000 &
+fastcgi-mono-server4 /applications=/:"$app",/example:"$here/FormatTextBox/example" /socket=tcp:127.0.0.1:9000 &
 cat > "$run/nginx.conf" <<CONF
 daemon off;
 pid $run/nginx.pid;
