@@ -232,9 +232,7 @@ namespace FormatBox
             // so 700 gives 695.
             if (base.Width.Value > 560)
             {
-                // Width.Value is a double, so the round trip through its string form only works
-                // for whole pixel values.
-                Int32 textWidth = Convert.ToInt32(base.Width.Value.ToString()) - 5;
+                Int32 textWidth = Convert.ToInt32(base.Width.Value) - 5;
                 txtData.Width = Unit.Pixel(textWidth);
             }
             else
@@ -245,7 +243,7 @@ namespace FormatBox
             // so 120 gives 100.
             if (base.Height.Value > 80)
             {
-                Int32 textHeight = Convert.ToInt32(base.Height.Value.ToString()) - 20;
+                Int32 textHeight = Convert.ToInt32(base.Height.Value) - 20;
                 txtData.Height = Unit.Pixel(textHeight);
             }
             else
